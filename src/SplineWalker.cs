@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves the object along a BezierSpline. Progress runs from 0 to 1 over one pass of the path,
+/// Moves the object along a BezierCurve. Progress runs from 0 to 1 over one pass of the path,
 /// which takes duration seconds.
 /// </summary>
 public class SplineWalker : MonoBehaviour
 {
-    public BezierSpline spline;
+    public BezierCurve spline;
     public float duration;
     private bool goingForward = true;
     private float progress;
@@ -31,7 +31,7 @@ public class SplineWalker : MonoBehaviour
         Debug.Log("splinwwalkwe " + Application.streamingAssetsPath);
         // These assignments replace any inspector values: the Boss2Spline path, 5 seconds per
         // pass, Loop mode.
-        spline = GameObject.Find("Boss2Spline").GetComponent<BezierSpline>();
+        spline = GameObject.Find("Boss2Spline").GetComponent<BezierCurve>();
         duration = 5f;
         mode = SplineWalkerMode.Loop;
     }

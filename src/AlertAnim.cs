@@ -1,0 +1,5 @@
+public enum AlertAnim
+{
+    In,
+    Out
+}
