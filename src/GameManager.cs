@@ -187,11 +187,11 @@ public class GameManager : MonoBehaviour
 
     public void GameOver()
     {
-        // Timer is in seconds, but the stored value is Timer / 60. For example, 150 s is stored as
-        // Convert.ToInt32(2.5), which rounds to 2.
+        // Timer is in seconds and the stored value is in minutes, Timer / 60, so the run is compared
+        // in minutes. For example, 150 s is stored as Convert.ToInt32(2.5), which rounds to 2.
         int bestSessionTime = ReportCtrl.GetDailyReport().BestSessionTime;
 
-        if (Timer > bestSessionTime)
+        if (Convert.ToInt32(Timer / 60) > bestSessionTime)
         {
             ReportCtrl.SetDailyReportValue(ReportFields.BestSessionTime, Convert.ToInt32(Timer / 60));
         }

@@ -35,12 +35,12 @@ public class ReportController : MonoBehaviour
         // DataCtrl must be found before Initialize, which reads the report through it.
         DataCtrl = FindObjectOfType<DataController>();
         Initialize();
-        // After the reset only the file is rewritten; the in-memory report still holds the old
-        // day's values until Initialize runs again.
+        // A report from another day is reset on file and read again, so the new day starts afresh.
         if (!CheckDailyReportValidity())
         {
             // Reset Report
             DataCtrl.ResetFileToDefault("DailyReport.json");
+            Initialize();
             // Generate New Objectives
             FindObjectOfType<ObjectiveController>().GenerateDailyObjectives();
         }
