@@ -131,7 +131,7 @@ public class BossShipTurretController : MonoBehaviour
 
         return new Vector3
         {
-            x = UnityEngine.Random.Range(leftBottom.x, leftUp.x),
+            x = UnityEngine.Random.Range(leftBottom.x, rightBottom.x),
             y = UnityEngine.Random.Range(leftBottom.y, rightUp.y),
             z = leftUp.z
         };
