@@ -91,11 +91,15 @@ public class RandomCardGenerator : MonoBehaviour
 
     /// <summary>
     /// Rarity is never null here, so the returned card always comes from SelectCard and the empty
-    /// Card built above is discarded.
+    /// Card built above is discarded. The shop draws from the file; a simulation draws from the
+    /// stored "SimJSON" copy.
     /// </summary>
-    public Card GetCard()
+    public Card GetCard(bool fromStoredCopy = false)
     {
-        GetAllTurretCardsFromFile();
+        if (fromStoredCopy)
+            GetAllTurretCards();
+        else
+            GetAllTurretCardsFromFile();
 
         // Randomize Rarity
         CardType? RandomCardRarity = SelectRarity();

@@ -69,7 +69,7 @@ public class RandomCardSimulator : MonoBehaviour
     void GetCard()
     {
         RandomCardGenerator RandomCardGenerator = GameObject.Find("Shop").GetComponent<RandomCardGenerator>();
-        Card = RandomCardGenerator.GetCard();
+        Card = RandomCardGenerator.GetCard(true);
         // Old or New follows the card's Unlocked flag as returned, before it is marked unlocked
         // below.
         if (Card.Type == CardType.common.ToString())
@@ -126,8 +126,8 @@ public class RandomCardSimulator : MonoBehaviour
             LockedRares = CardsJSON.Cards.FindAll(c => c.Type == CardType.rare.ToString() && c.Unlocked == false).Count;
         }
 
-        // Stops drawing once nothing is locked in the stored copy; before "SimJSON" exists the
-        // counts stay 0, so the first draw already pauses.
+        // Stops drawing once nothing is locked in the stored copy, which the generator seeds from
+        // the file on the first draw.
         if (LockedRares + LockedCommons + LockedUncommons == 0)
         {
             PauseRandomizer = true;
