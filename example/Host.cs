@@ -37,10 +37,10 @@ public static class Host
                 Engine.Frame();
                 break;
             case "tap":
-                bool point = words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x);
-                Engine.Tap(point
-                    ? new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0)
-                    : Camera.main.WorldToScreenPoint(Find(words).transform.position));
+                float x = 0, y = 0;
+                bool point = words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+                    && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+                Engine.Tap(point ? new Vector3(x, y, 0) : Camera.main.WorldToScreenPoint(Find(words).transform.position));
                 Engine.Frame();
                 break;
             case "wait":
