@@ -29,6 +29,7 @@ public static partial class Scenes
         Btn("ObjectivesBtn", gm.gameOverUI, gm.ShowObjectives);
 
         gm.pauseUI = Obj("PauseUI", null, false);
+        Obj<Text>("PausedText", gm.pauseUI).text = "PAUSED";
         Btn("ResumeBtn", gm.pauseUI, gm.ResumeGame);
         Btn("RestartBtn", gm.pauseUI, gm.RestartGame);
         Btn("MenuBtn", gm.pauseUI, gm.MainMenu);

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// The host's part: registers the scene builders, loads "Logo" and turns typed commands into
+/// The host's part: registers the scene builders, loads "Logo" (running its first frame) and turns typed commands into
 /// button clicks, key presses, taps and frames.
 /// </summary>
 public static class Host
@@ -17,6 +17,7 @@ public static class Host
     {
         Scenes.Register();
         Engine.LoadScene("Logo");
+        Engine.Frame();
     }
 
     /// <summary>Runs one command; click, key and tap are followed by one frame.</summary>

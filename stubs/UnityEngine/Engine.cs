@@ -50,7 +50,7 @@ namespace UnityEngine
             FrameCount++;
             Input.BeginFrame();
             Time.deltaTime = FrameTime * Time.timeScale;
-            Time.time += Time.deltaTime;
+            Time.elapsed += Time.deltaTime;
 
             for (int pass = 0; pass < 8; pass++)
             {

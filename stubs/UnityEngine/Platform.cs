@@ -43,9 +43,10 @@ namespace UnityEngine
 
     public static class Time
     {
+        internal static double elapsed;
         public static float timeScale = 1f;
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
+        public static float time => (float)elapsed;
     }
 
     public static class Screen
