@@ -114,11 +114,10 @@ namespace UnityEngine
 
     public class TrailRenderer : Renderer
     {
-        public int clears;
-        public void Clear() => clears++;
+        public void Clear() { }
     }
 
-    public enum TextAnchor { UpperLeft, MiddleCenter }
+    public enum TextAnchor { MiddleCenter }
 
     public class TextMesh : Component
     {

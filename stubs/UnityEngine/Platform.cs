@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform { WindowsEditor, LinuxPlayer, Android, IPhonePlayer }
 
-    public enum KeyCode { None, Backspace, Tab, Return, Escape, Space }
+    public enum KeyCode { None, Escape }
 
     public static class Application
     {
