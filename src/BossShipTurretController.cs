@@ -100,9 +100,10 @@ public class BossShipTurretController : MonoBehaviour
     {
         foreach (Transform childTurret in transform)
         {
-            if (gameObject.name.Contains("Boss1"))
+            // The lasers are found where ActivateGunsInTurrets added them.
+            if (transform.childCount > 1)
             {
-                foreach (Transform childGun in childTurret)
+                foreach (Transform childGun in childTurret.GetChild(0).transform)
                 {
                     childGun.gameObject.GetComponent<BossTurretLazer>().Shoot();
                 }

@@ -98,8 +98,8 @@ public class DataController : MonoBehaviour {
                 {
                     Card turretCard = data as Card;
                     // The new Id is the last card's Id plus one, e.g. last Id 7 gives 8, assuming
-                    // cards are kept in Id order.
-                    turretCard.Id = container.Cards[container.Cards.Count - 1].Id + 1;
+                    // cards are kept in Id order; an emptied list starts again at Id 1.
+                    turretCard.Id = container.Cards.Count > 0 ? container.Cards[container.Cards.Count - 1].Id + 1 : 1;
 
                     container.Cards.Add(turretCard);
 

@@ -54,14 +54,13 @@ public class GameManager : MonoBehaviour
     bool normalSpeedEnabled = false;
 
     /// <summary>
-    /// GetInstance builds the object with new instead of taking it from the scene, so the returned
-    /// GameManager never has its Start or Update run by Unity.
+    /// GetInstance takes the GameManager from the scene, so the returned one is the one Unity runs.
     /// </summary>
     public static GameManager GetInstance()
     {
         if (instance == null)
         {
-            instance = new GameManager();
+            instance = FindObjectOfType<GameManager>();
         }
         return instance;
     }
@@ -202,15 +201,14 @@ public class GameManager : MonoBehaviour
         // interstitial.
         PlayerPrefs.SetInt("Retries", PlayerPrefs.GetInt("Retries") + 1);
 
-        // The first game over only creates the key with 0, so the count starts rising from the
-        // second game over.
+        // The first game over creates the key with 1, so the count is the number of game overs.
         if (PlayerPrefs.HasKey("TotalPlayCount"))
         {
             PlayerPrefs.SetInt("TotalPlayCount", PlayerPrefs.GetInt("TotalPlayCount") + 1);
         }
         else
         {
-            PlayerPrefs.SetInt("TotalPlayCount", 0);
+            PlayerPrefs.SetInt("TotalPlayCount", 1);
         }
 
         maxSpeed = 0;

@@ -110,7 +110,7 @@ public class Generator : MonoBehaviour
                 }
             }
 
-            if (!powerUpSpawned && spawnPowerUpCountDown == 0)
+            if (!powerUpSpawned && spawnPowerUpCountDown <= 0)
             {
                 // Mode 0 has a 75% chance and mode 1 has a 25% chance.
                 int mode = (Random.Range(0, 100) < 75) ? 0 : 1;
@@ -307,7 +307,7 @@ public class Generator : MonoBehaviour
             }
             else
             {
-                bossSpawnChance += 10;
+                bossSpawnChance = Mathf.Min(bossSpawnChance + 10, bossSpawnMaxChance);
             }
         }
 

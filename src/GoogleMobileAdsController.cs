@@ -223,7 +223,8 @@ public class GoogleMobileAdsController : MonoBehaviour
         {
             if (!interstitial.IsLoaded())
             {
-                RequestInterstitialAd();
+                // A shown interstitial cannot load again, so a new one is made and loaded.
+                InitializeInterstitialAd();
             }
         }
         else

@@ -40,12 +40,12 @@ public class NumberCounter : MonoBehaviour
         countOn = true;
         if (isCountingOn)
         {
-            // The last value shown is the highest step at or below targetValue. With incrementor 7
-            // and target 20, the display shows 0, 7, 14 and never shows 20 exactly.
+            // The last step is cut short at targetValue. With incrementor 7 and target 20, the
+            // display shows 0, 7, 14 and 20.
             if (targetValue >= currentValue)
             {
                 TextObj.text = (currentValue).ToString();
-                currentValue += incrementor;
+                currentValue = (currentValue < targetValue) ? Mathf.Min(currentValue + incrementor, targetValue) : currentValue + incrementor;
             }
             else
             {

@@ -1,5 +1,6 @@
-// Stand-in for Google Mobile Ads: no ad service is reached. LoadAd loads at once; Show writes a
-// line and unloads; the rewarded video then rewards 1 and closes.
+// Stand-in for Google Mobile Ads: no ad service is reached. LoadAd loads at once (a shown
+// interstitial fails to load again); Show writes a line and unloads; the rewarded video then
+// rewards 1 and closes.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -28,9 +29,10 @@ namespace GoogleMobileAds.Api
         public string Message { get; set; }
     }
 
+    /// <summary>One-time use, as the SDK's: once shown, a load fails and a new one must be made.</summary>
     public class InterstitialAd
     {
-        bool loaded;
+        bool loaded, shown;
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
@@ -38,6 +40,11 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
+            if (shown)
+            {
+                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "interstitial already shown" });
+                return;
+            }
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
@@ -48,6 +55,7 @@ namespace GoogleMobileAds.Api
         {
             Console.Error.WriteLine("[ads] interstitial shown");
             loaded = false;
+            shown = true;
         }
     }
 

@@ -156,6 +156,22 @@ public class BossTests
         Assert.All(shots, s => Assert.True(s.x >= -6 && s.x <= 6 && s.y >= -3 && s.y <= 3 && s.z == -5, s.ToString()));
         Assert.True(shots.Min(s => s.x) < -5 && shots.Max(s => s.x) > 5);
         Assert.True(shots.Min(s => s.y) < -2 && shots.Max(s => s.y) > 2);
+        // A turret of more than one child shoots from the guns under its children's first child.
+        GameObject twin = new GameObject("Boss1Twin");
+        GameObject barrel = Child(Child(Child(twin, "Gun"), "Mount"), "Boss1TwinBarrel");
+        Child(Child(twin, "Base"), "Plate");
+        twin.AddComponent<BossShipTurretController>();
+        World.Do("wait 0.05");
+        twin.GetComponent<BossShipTurretController>().DrawShot();
+        Assert.True(barrel.GetComponent<BossTurretLazer>().shot.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform);
+        return child;
     }
 
     [Fact]

@@ -182,6 +182,9 @@ public class CustomizerTests
         Assert.False(Data.RemoveGameDataFromFile<Card>(1, "Missing.json"));
         Assert.True(Data.WriteGameDataToFile(new Card { Name = "First" }, "Missing.json"));
         Assert.Equal(1, Data.LoadGameDataFromFile<CardListContainer>("Missing.json").Cards.Single().Id);
+        Assert.True(Data.RemoveGameDataFromFile<Card>(1, "Missing.json"));
+        Assert.True(Data.WriteGameDataToFile(new Card { Name = "Again" }, "Missing.json"));
+        Assert.Equal(1, Data.LoadGameDataFromFile<CardListContainer>("Missing.json").Cards.Single().Id);
         File.Delete(Path.Combine(World.DataPath, "Missing.json"));
     }
 

@@ -57,6 +57,7 @@ public class GameTests
     {
         Round();
         Assert.Equal(("Game", "3"), (World.Scene, World.Get<Text>("GameText").text));
+        Assert.Same(One<GameManager>(), GameManager.GetInstance());
         Assert.Equal("Turret1(Clone)", Host.Find("PlayerTurret").transform.GetChild(0).name);
         World.Do("wait 2.8");
         Assert.Equal("START", World.Get<Text>("GameText").text);
@@ -151,6 +152,11 @@ public class GameTests
         World.Do("tap PowerUp(Clone)");
         World.Do("wait 0.05");
         Assert.Equal(100, health.health);
+        // Enemies that come while a power-up is out run the count past zero; the next comes once it is gone.
+        Kill(17);
+        World.Do("tap PowerUp(Clone)");
+        World.Do("wait 0.05");
+        Assert.True(GameObject.Find("PowerUp(Clone)"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -233,6 +239,9 @@ public class GameTests
         Assert.InRange(int.Parse(World.Get<Text>("GoScore").text), 1, 9);
         World.Do("wait 1");
         Assert.Equal(("10", "6"), (World.Get<Text>("GoScore").text, World.Get<Text>("Coins").text));
+        World.Get<NumberCounter>("GoScore").SetValue(123);
+        World.Do("wait 1.5");
+        Assert.Equal("123", World.Get<Text>("GoScore").text);
         Assert.Equal((1, 10), (Report.TotalSessions, Report.BestScore));
         Assert.Contains("\"TotalSessions\": 1", World.Data("DailyReport.json"));
         World.Do("tap Enemy(Clone)");

@@ -215,6 +215,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;
+        public static int Min(int a, int b) => a < b ? a : b;
     }
 
     public static class ColorUtility
