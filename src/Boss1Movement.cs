@@ -349,9 +349,9 @@ public class Boss1Movement : MonoBehaviour
                 {
                     if (!heatedTurretObjects.Contains(turretObject) && turretObject != null)
                     {
-                        ShootSound.Play();
                         if (PlayerPrefs.GetInt("SoundFX") == 1)
                         {
+                            ShootSound.Play();
 #if UNITY_IOS || UNITY_ANDROID
                             Handheld.Vibrate();
 #endif
@@ -431,7 +431,7 @@ public class Boss1Movement : MonoBehaviour
         if (GameObject.Find("Explosion2(Clone)") == null)
         {
             GameObject fx = Instantiate(ExplosionAnim, gameObject.transform.position, gameObject.transform.rotation);
-            fx.transform.rotation = new Quaternion(0, 0, 0, 0);
+            fx.transform.rotation = Quaternion.identity;
             fx.transform.localScale = new Vector3(6, 6, 6);
             fx.GetComponent<Animator>().speed = 1.5f;
 

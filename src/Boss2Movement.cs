@@ -185,7 +185,7 @@ public class Boss2Movement : MonoBehaviour
         if (GameObject.Find("Explosion2(Clone)") == null)
         {
             GameObject fx = Instantiate(ExplosionAnim, gameObject.transform.position, gameObject.transform.rotation);
-            fx.transform.rotation = new Quaternion(0, 0, 0, 0);
+            fx.transform.rotation = Quaternion.identity;
             fx.transform.localScale = new Vector3(6, 6, 6);
             fx.GetComponent<Animator>().speed = 3f;
 
@@ -259,9 +259,9 @@ public class Boss2Movement : MonoBehaviour
                 {
                     if (!heatedTurretObjects.Contains(turretObject) && turretObject)
                     {
-                        ShootSound.Play();
                         if (PlayerPrefs.GetInt("SoundFX") == 1)
                         {
+                            ShootSound.Play();
 #if UNITY_IOS || UNITY_ANDROID
                             Handheld.Vibrate();
 #endif

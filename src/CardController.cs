@@ -159,6 +159,7 @@ public class CardController : MonoBehaviour {
     void RemoveTurret()
     {
         Destroy(GameObject.Find(this.Card.PrefabName + "(Clone)"));
+        AnimateTurret = false;
 
     }
 

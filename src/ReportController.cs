@@ -1,5 +1,6 @@
 using Assets.Scripts;
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -66,7 +67,7 @@ public class ReportController : MonoBehaviour
     {
         // The report counts as current only when its Date string matches today's local date in
         // "MM/dd/yyyy" form exactly.
-        if (DailyReport.Date == DateTime.Now.ToString("MM/dd/yyyy"))
+        if (DailyReport.Date == DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture))
         {
             return true;
         }

@@ -81,9 +81,9 @@ public class ScoreManager : MonoBehaviour
             currentMaxMultiplier = multiplier;
         }
 
-        // Compares only the current run's score, without the pre-revive part, against the saved
-        // top score; the label shows once per run.
-        if (score > GetTopHighScore() && !isNewHighscore)
+        // Compares the displayed total, with any pre-revive part, against the saved top score; the
+        // label shows once per run.
+        if ((GetScoreBeforeRevive() > 0 ? score + GetScoreBeforeRevive() : score) > GetTopHighScore() && !isNewHighscore)
         {
             isNewHighscore = true;
             NewHighscoreLabel.SetActive(true);

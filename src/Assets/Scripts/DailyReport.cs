@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace Assets.Scripts
@@ -9,7 +10,7 @@ namespace Assets.Scripts
         /// <summary>
         /// The date is taken when the object is built, as month/day/year, e.g. "03/05/2024".
         /// </summary>
-        public string Date = DateTime.Now.ToString("MM/dd/yyyy");
+        public string Date = DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 
         public int EnemyKills = 0;
         public int AllySaves = 0;
