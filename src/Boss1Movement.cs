@@ -377,27 +377,27 @@ public class Boss1Movement : MonoBehaviour
 
     void UpdateTurretObjectList()
     {
-        string name = string.Empty;
+        string side = string.Empty;
 
         if (currentPhase < 2)
         {
-            name = "Front";
+            side = "Front";
         }
         else
         if (currentPhase > 2 && currentPhase < 5)
         {
-            name = "Left";
+            side = "Left";
         }
         else
         if (currentPhase > 6)
         {
-            name = "Right";
+            side = "Right";
         }
 
         for (int i = 0; i < transform.childCount; i++)
         {
             if (!turretObjectList.Contains(transform.GetChild(i).gameObject)
-                && transform.GetChild(i).gameObject.name.Contains(name.ToString()))
+                && transform.GetChild(i).gameObject.name.Contains(side))
             {
                 turretObjectList.Add(transform.GetChild(i).gameObject);
             }

@@ -105,10 +105,10 @@ public class Boss2Movement : MonoBehaviour
         }
         else
         {
-            var splineWaker = gameObject.GetComponent<SplineWalker>();
+            var splineWalker = gameObject.GetComponent<SplineWalker>();
 
-            if (splineWaker.GetSplineMobility() == false && offlineTurretCount < 4)
-                splineWaker.SetSplineMobility(true);
+            if (splineWalker.GetSplineMobility() == false && offlineTurretCount < 4)
+                splineWalker.SetSplineMobility(true);
         }
     }
 

@@ -123,12 +123,12 @@ public class BossShipTurretController : MonoBehaviour
     {
         // The scene must hold this object with four corner children in order: left bottom, left
         // up, right up, right bottom.
-        GameObject gameObject = GameObject.Find("BossTargetBoundaries");
+        GameObject boundaries = GameObject.Find("BossTargetBoundaries");
 
-        Vector3 leftBottom = gameObject.transform.GetChild(0).transform.position;
-        Vector3 leftUp = gameObject.transform.GetChild(1).transform.position;
-        Vector3 rightUp = gameObject.transform.GetChild(2).transform.position;
-        Vector3 rightBottom = gameObject.transform.GetChild(3).transform.position;
+        Vector3 leftBottom = boundaries.transform.GetChild(0).transform.position;
+        Vector3 leftUp = boundaries.transform.GetChild(1).transform.position;
+        Vector3 rightUp = boundaries.transform.GetChild(2).transform.position;
+        Vector3 rightBottom = boundaries.transform.GetChild(3).transform.position;
 
         return new Vector3
         {

@@ -16,9 +16,9 @@ public class ButtonToggleGroup : MonoBehaviour
 
     /// <summary>
     /// Restores the previous button's normal colour from its pressed colour, then gives the chosen
-    /// button its highlighted colour. flag must be a valid index into Buttons.
+    /// button its highlighted colour. index must be a valid index into Buttons.
     /// </summary>
-    public void SetActiveBtn(int flag)
+    public void SetActiveBtn(int index)
     {
         // On the first call there is no previous button, so this empty block is replaced before
         // use.
@@ -30,14 +30,14 @@ public class ButtonToggleGroup : MonoBehaviour
             activeBtn.colors = cb;
         }
 
-        if (flag == 0)
+        if (index == 0)
         {
-            activeBtn = Buttons[flag];
+            activeBtn = Buttons[index];
 
         }
         else
         {
-            activeBtn = Buttons[flag];
+            activeBtn = Buttons[index];
 
         }
 

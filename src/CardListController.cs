@@ -94,7 +94,7 @@ public class CardListController : MonoBehaviour
 
                     List<Card> drawCards = new List<Card>();
                     Transform gridParent = GameObject.Find("Content").transform;
-                    bool flag = true;
+                    bool notDrawn = true;
 
                     // Keeps only cards whose Id has no visible grid child, so existing cards are
                     // not drawn twice.
@@ -108,19 +108,19 @@ public class CardListController : MonoBehaviour
                                 if(gridChild.gameObject.GetComponent<CardController>().GetCardData().Id == turretCard.Id)
                                 {
                                   
-                                    flag = false;
+                                    notDrawn = false;
 
                                     break;
                                 }
                             }
                         }
 
-                        if(flag)
+                        if(notDrawn)
                         {
                             drawCards.Add(turretCard);
                         }
 
-                        flag = true;
+                        notDrawn = true;
                     }
 
                     if(drawCards.Count > 0)

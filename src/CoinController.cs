@@ -32,14 +32,14 @@ public class CoinController : MonoBehaviour
         {
             // The spend is refused rather than clamped when it would take the balance below zero;
             // the stored value is left unchanged.
-            int temp = PlayerPrefs.GetInt("Coins") - coins;
+            int remaining = PlayerPrefs.GetInt("Coins") - coins;
 
-            if(temp < 0)
+            if(remaining < 0)
             {
                 return false;
             }
 
-            PlayerPrefs.SetInt("Coins", temp);
+            PlayerPrefs.SetInt("Coins", remaining);
 
             return true;
         }

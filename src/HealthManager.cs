@@ -53,12 +53,11 @@ public class HealthManager : MonoBehaviour
         ColorBlock color = healthSB.colors;
         // At zero health the bar colour is fully transparent.
         float disabledColorAlpha = size == 0 ? 0 : 1;
-        float g = MapRange((100.0f - health), 0, 100, 0, 1);
-        float r = MapRange(health, 0, 100.0f, 0, 1);
+        float r = MapRange((100.0f - health), 0, 100, 0, 1);
+        float g = MapRange(health, 0, 100.0f, 0, 1);
         float b = 0;
-        // Argument order is (r, g, b). Low health therefore gives more red: health 25 gives r 0.75
-        // and g 0.25.
-        Color col = new Color(g, r, b, disabledColorAlpha);
+        // Low health gives more red: health 25 gives r 0.75 and g 0.25.
+        Color col = new Color(r, g, b, disabledColorAlpha);
         color.disabledColor = col;
         healthSB.colors = color;
     }

@@ -36,8 +36,8 @@ public class ShopController : MonoBehaviour
         FindObjectOfType<ButtonToggleGroup>().SetActiveBtn(1);
         UIController uiCtrl = GameObject.Find("UIController").GetComponent<UIController>();
         uiCtrl.SetActivePanel(Panel.Shop);
-        CardListController papulateCards = GameObject.Find("GridPanel").GetComponent<CardListController>();
-        papulateCards.ReloadCards();
+        CardListController cardListController = GameObject.Find("GridPanel").GetComponent<CardListController>();
+        cardListController.ReloadCards();
     }
 
     public void BuyAndActivateCardUnlcoker()
@@ -145,12 +145,12 @@ public class ShopController : MonoBehaviour
                 new Rect(0.0f, 0.0f, cardTexture.width, cardTexture.height),
                 new Vector2(0.5f, 0.5f));
         // The back texture is named after the rarity, e.g. "CardBackground-common".
-        string otherStuff = "CardBackground-" + card.Type;
-        if (Resources.Load("CardBacks/" + otherStuff, typeof(Texture2D)) is Texture2D cardTexture2)
+        string cardBack = "CardBackground-" + card.Type;
+        if (Resources.Load("CardBacks/" + cardBack, typeof(Texture2D)) is Texture2D backTexture)
         {
             RandomCard.transform.GetChild(0).GetComponent<Image>().sprite
-                = Sprite.Create(cardTexture2,
-                new Rect(0.0f, 0.0f, cardTexture2.width, cardTexture2.height),
+                = Sprite.Create(backTexture,
+                new Rect(0.0f, 0.0f, backTexture.width, backTexture.height),
                 new Vector2(0.5f, 0.5f));
         }
 

@@ -167,20 +167,20 @@ public class UIController : MonoBehaviour
     private void ChangeButtonStatus()
     {
         Button custUIBtn = GameObject.Find("CustomisationBtn").GetComponent<Button>();
-        Button shopUIBttn = GameObject.Find("ShopBtn").GetComponent<Button>();
+        Button shopUIBtn = GameObject.Find("ShopBtn").GetComponent<Button>();
         if (ActivePanel == Panel.Cust)
         {
-            shopUIBttn.colors = custUIBtn.colors;
+            shopUIBtn.colors = custUIBtn.colors;
             ColorBlock colors = custUIBtn.colors;
             colors.normalColor = colors.pressedColor;
             custUIBtn.colors = colors;
         }
         else
         {
-            custUIBtn.colors = shopUIBttn.colors;
-            ColorBlock colors = shopUIBttn.colors;
+            custUIBtn.colors = shopUIBtn.colors;
+            ColorBlock colors = shopUIBtn.colors;
             colors.normalColor = colors.pressedColor;
-            shopUIBttn.colors = colors;
+            shopUIBtn.colors = colors;
         }
     }
 
