@@ -111,8 +111,6 @@ public class Boss1Movement : MonoBehaviour
 
     void TurretStatusCheck()
     {
-        int count = 0;
-
         bool[] Turrets = new bool[4];
 
         if (currentPhase == 1)

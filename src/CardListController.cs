@@ -174,8 +174,7 @@ public class CardListController : MonoBehaviour
 
         // Only cards with Unlocked true are kept; locked cards never reach the grid.
         TurretCards = dataController.LoadGameDataFromFile<CardListContainer>("TurretCards.json").Cards.FindAll(delegate (Card c) {
-            bool flag = true;
-            return c.Unlocked == flag;
+            return c.Unlocked;
         });
     }
 
@@ -184,8 +183,7 @@ public class CardListController : MonoBehaviour
         DataController dataController = GameObject.Find("DataController").GetComponent<DataController>();
 
         ShopCards = dataController.LoadGameDataFromFile<ShopCardListContainer>("ShopCards.json").ShopCards.FindAll(delegate (ShopCard c) {
-            bool flag = true;
-            return c.Unlocked == flag;
+            return c.Unlocked;
         });
     }
 
@@ -193,9 +191,7 @@ public class CardListController : MonoBehaviour
     {
         DataController dataController = GameObject.Find("DataController").GetComponent<DataController>();
 
-       var x = dataController.LoadGameDataFromFile<CardListContainer>("TurretCards.json").Cards;
-
-        return x;
+        return dataController.LoadGameDataFromFile<CardListContainer>("TurretCards.json").Cards;
     }
 
     public void UpdateTurretCardStatus(List<Card> cards)

@@ -92,7 +92,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            soundFx = PlayerPrefs.GetInt("SoundFX") == 1 ? true : false;
+            soundFx = PlayerPrefs.GetInt("SoundFX") == 1;
         }
         if (!PlayerPrefs.HasKey("BackgroundAudio"))
         {
@@ -101,7 +101,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            bgAudio = PlayerPrefs.GetInt("BackgroundAudio") == 1 ? true : false;
+            bgAudio = PlayerPrefs.GetInt("BackgroundAudio") == 1;
         }
         CheckAudio();
 

@@ -97,12 +97,9 @@ public class Generator : MonoBehaviour
 
             if (allyShipSpawned == 0)
             {
-                bool spawn = false;
                 // The ally countdown decreases in DestroyEnemy, so an ally appears after
                 // spawnAllyCount enemies have been destroyed.
-                spawn = (spawnAllyShipCountDown == 0) ? true : false;
-
-                if (spawn)
+                if (spawnAllyShipCountDown == 0)
                 {
                     SpawnAlly(GetRandomSpawnPoint());
                     allyShipSpawned += 1;

@@ -28,7 +28,7 @@ public class MainMenuAnimator : MonoBehaviour
         // If the key is missing, displayGuide stays false and the help guide is skipped.
         if (PlayerPrefs.HasKey("DisplayGuide"))
         {
-            displayGuide = (PlayerPrefs.GetInt("DisplayGuide") == 1) ? true : false;
+            displayGuide = PlayerPrefs.GetInt("DisplayGuide") == 1;
         }
     }
 
